@@ -103,9 +103,10 @@ namespace Sociometry.Tests
             }
             sociometer.CalcBayes();
             sociometer.CalcTIM();
+            var first = sociometer.GetSortedTypes().First();
 
-            Assert.Equal("Дон Кихот", sociometer.GetSortedTypes().First().Key);
-            Assert.Equal(1.0, sociometer.GetSortedTypes().First().Value);
+            Assert.Equal("Дон Кихот", first.Key);
+            Assert.Equal(1.0, first.Value);
         }
     }
 }
