@@ -63,9 +63,8 @@ namespace Sociometry
                 string header = "[" + a + "|" + b + "]";
 
                 int pos = Array.IndexOf(data, header);
-                bool flag = pos > -1 && pos < data.Length - 1;
 
-                if (flag)
+                if (pos > -1 && pos < data.Length - 1)
                 {
                     //Начали разбирать данные
                     for (int j = pos + 1; j < data.Length; j++)
