@@ -137,13 +137,13 @@ namespace Sociometry
 
         public void CalcTIM()
         {
-            double[] test = new double[Dihotomies.Count];
+            double[] dominantProbability = new double[Dihotomies.Count];
             double[] p = new double[SocionicType.Length];
 
             double near;
             int dihotomyFormula = 0;                    //Модель дихотомии
             int formula;
-            double finalFormula;
+            double totalProbability;
             for (int i = 0; i < Dihotomies.Count; i++)
             {
                 near = Dihotomies[i].Bayes;
@@ -156,35 +156,35 @@ namespace Sociometry
                 {
                     dihotomyFormula ^= (int)(Math.Pow(2, i));
                 }
-                test[i] = near;
+                dominantProbability[i] = near;
             }
 
-            finalFormula = 0;
+            totalProbability = 0;
             for (int i = 0; i < p.Length; i++)
             {
                 formula = dihotomyFormula ^ wTim[i];
 
                 p[i] = 1;
 
-                for (int j = 0; j < test.Length; j++)
+                for (int j = 0; j < dominantProbability.Length; j++)
                 {
                     int mask = formula & (int)Math.Pow(2, j);
                     if (mask == 0)
                     {
-                        p[i] *= test[j];
+                        p[i] *= dominantProbability[j];
                     }
                     else
                     {
-                        p[i] *= 1.0 - test[j];
+                        p[i] *= 1.0 - dominantProbability[j];
                     }
                 }
 
-                finalFormula += p[i];
+                totalProbability += p[i];
             }
 
             for (int i = 0; i < p.Length; i++)
             {
-                FeaturesProbability[i] = finalFormula == 0 ? 1.0 / p.Length : p[i] / finalFormula;
+                FeaturesProbability[i] = totalProbability == 0 ? 1.0 / p.Length : p[i] / totalProbability;
             }
         }
 
