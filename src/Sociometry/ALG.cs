@@ -10,7 +10,7 @@ namespace Sociometry
         public string[] SocionicType { get; }
 
         public double[] FeaturesProbability { get; }
-        int [] wTim;
+        int [] timFormulas;
         public Sociometer()
         {
             Dihotomies = new List<Dihotomy>
@@ -41,7 +41,7 @@ namespace Sociometry
             }
 
             FeaturesProbability = new double[SocionicTypes.Types.Count];
-            wTim = new int[]
+            timFormulas = new int[]
             {
                 0x7FFF, 0x38B8, 0x1F81, 0x58C6, 0x7213, 0x3554,
                 0x126D, 0x552A, 0x64C9, 0x238E, 0x04B7, 0x43F0,
@@ -162,7 +162,7 @@ namespace Sociometry
             totalProbability = 0;
             for (int i = 0; i < p.Length; i++)
             {
-                formula = dihotomyFormula ^ wTim[i];
+                formula = dihotomyFormula ^ timFormulas[i];
 
                 p[i] = 1;
 
